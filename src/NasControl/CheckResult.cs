@@ -1,0 +1,9 @@
+namespace NasControl
+{
+  internal enum CheckResult
+  {
+    Invalid,
+    Sleep,
+    ShowHelp
+  }
+}

@@ -1,0 +1,8 @@
+namespace Shell.NET.Sleep {
+  /// <summary>
+  /// This is the root sleep.
+  /// </summary>
+  class NamespaceDoc {
+
+  }
+}
