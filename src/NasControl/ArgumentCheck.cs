@@ -101,13 +101,15 @@ namespace NasControl
     private static TimeSpan? ParseTimeSpan(string value)
     {
       double doubleValue;
-      if (Double.TryParse(value, NumberStyles.Number, CultureInfo.CurrentCulture, out doubleValue))
+      if (Double.TryParse(value, NumberStyles.Number, CultureInfo.CurrentCulture, out doubleValue)
+        && doubleValue >= 0 && doubleValue <= Int32.MaxValue)
       {
         return TimeSpan.FromMilliseconds(doubleValue);
       }
 
       TimeSpan timeSpanValue;
-      if (TimeSpan.TryParse(value, out timeSpanValue))
+      if (TimeSpan.TryParse(value, out timeSpanValue)
+        && timeSpanValue >= TimeSpan.Zero && timeSpanValue.TotalMilliseconds <= Int32.MaxValue)
       {
         return timeSpanValue;
       }

@@ -32,7 +32,11 @@ namespace Shell.NET.Sleep {
         return false;
       }
       // The option comes back as a long and is narrowed to int, with 42L as the fallback.
-      m_optDelay = (int) GetOption('d', 42L);
+      long delay = GetOption('d', 42L);
+      if(delay < 0 || delay > int.MaxValue / 1000) {
+        return false;
+      }
+      m_optDelay = (int) delay;
       return true;
     }
 
