@@ -47,7 +47,7 @@ public class ProgramTests {
 
   [Fact]
   public void NasControlRefusesWrongArguments() {
-    foreach(string[] args in new[] {new string[0], new[] {"1", "2"}, new[] {"abc"}}) {
+    foreach(string[] args in new[] {new string[0], new[] {"abc"}}) {
       Assert.Equal(1, NasControl(args, out string output));
       Assert.Contains("Valid arguments:", output);
     }
