@@ -55,9 +55,9 @@ namespace NasControl
 
     public static ArgumentCheck Create(string[] arguments)
     {
-      ArgumentCheck myResult = new ArgumentCheck(arguments);
-      myResult.Execute();
-      return myResult;
+      ArgumentCheck check = new ArgumentCheck(arguments);
+      check.Execute();
+      return check;
     }
 
     private void Execute()
