@@ -29,7 +29,7 @@ namespace NasControl
       {
         if (myResult != CheckResult.Sleep)
         {
-          throw new System.NotSupportedException();
+          throw new NotSupportedException();
         }
 
         return ParseTimeSpan(myArguments[0]).Value;
